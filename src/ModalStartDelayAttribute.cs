@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[AttributeUsage( AttributeTargets.Class )]
+internal class ModalStartDelayAttribute : Attribute
+{
+	public ModalStartDelayAttribute()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+public class SaveInfomation : ISaveInfomationBase
+{
+    public void SetSaveInfomationData(UserSavedataAttach at, bool pt)
+    {
+		UserDataSet uds = UserDataSet.Save;
+    }
+}

@@ -1,0 +1,28 @@
+using CoreSystem;
+using CoreSystem.ArchivementSystem;
+using CoreSystem.CharacterStatus;
+using CoreSystem.ItemSystem;
+using CoreSystem.PartyMember;
+
+public class literalDataSet
+{
+    /// <summary>
+    /// Each entry is one comma-separated list of image names for one screen. Code relies on the
+    /// order, so inserting or moving an entry shifts every later index.
+    /// </summary>
+    public static readonly string[] HelpImages = new string[]
+    {
+        "help_keyBoard_adv,help_keyPad_adv",
+        "help_08,help_08a,help_08b,help_08c,help_08d,help_08e,help_keyBoard_btl",
+        "help_07,help_keyBoard_dungeon,help_keyPad_dungeon",
+        "help_keyBoard_menu,help_keyPad_menu",
+        "help_keyBoard_mission,help_keyPad_mission",
+        "help_05,help_keyBoard_shop,help_keyPad_shop",
+        "help_04,help_04a,help_keyBoard_call,help_keyPad_call",
+        "help_02,help_keyBoard_goddess,help_keyPad_goddess",
+        "help_01,help_01a,help_01b,help_01c,help_keyBoard_barracks,help_keyPad_barracks",
+        "help_03,help_03a,help_03b,help_keyBoard_egg,help_keyPad_egg",
+        "help_06,help_keyBoard_study,help_keyPad_study",
+        "help_keyBoard_data,help_keyPad_data"
+    };
+}
