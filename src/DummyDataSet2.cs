@@ -1,10 +1,5 @@
 using UnityEngine;
-using CoreSystem.PartyMember;
-using CoreSystem.ArchivementSystem;
-using CoreSystem.CharacterStatus;
-using CoreSystem.ItemSystem;
 using CoreSystem.RootManager;
-using CoreSystem.SaveLoadSystem;
 
 /// <summary>
 /// Debug preset asset holding test values for resources, difficulty and start state.

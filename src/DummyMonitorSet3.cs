@@ -1,9 +1,6 @@
 using UnityEngine;
 using CoreSystem;
 using CoreSystem.AdvSystem;
-using CoreSystem.AdvSystem.AdvTextDownloader;
-using CoreSystem.HexScriptAnalyzerSystem;
-using CoreSystem.PartyMember;
 using Newtonsoft.Json;
 
 [CreateAssetMenu(menuName = "Dummys/Create DummyMonitorSet3")]

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using CoreSystem;
-using CoreSystem.View;
 using CoreSystem.Control;
 using CoreSystem.Expander;
 

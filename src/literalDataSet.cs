@@ -1,8 +1,4 @@
 using CoreSystem;
-using CoreSystem.ArchivementSystem;
-using CoreSystem.CharacterStatus;
-using CoreSystem.ItemSystem;
-using CoreSystem.PartyMember;
 
 public class literalDataSet
 {

@@ -6,7 +6,7 @@ using System.Diagnostics;
 namespace CoreSystem
 {
     [DataContract]
-    public class GameDatasData<T> where T : class, new()
+    public class GameDatasData<T> : IGameDataSystem where T : class, new()
     {
         [DataMember]
         public T saves;

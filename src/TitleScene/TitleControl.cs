@@ -6,6 +6,7 @@ using CoreSystem.AdvSystem;
 using CoreSystem.SoundManager;
 
 using CoreSystem.UI;
+using Expander = CoreSystem.Expander;
 
 namespace TitleScene
 {

@@ -37,9 +37,9 @@ namespace uTools
 		/// <summary>
 		/// Start the tweening operation.
 		/// </summary>
-		public static uTweenPosition Begin (GameObject go, Vector3 from, Vector3 to, float duration = 1f, float delay = 0)
+		public static uTweenPositionAnc Begin (GameObject go, Vector3 from, Vector3 to, float duration = 1f, float delay = 0)
 		{
-			uTweenPosition comp = uTweener.Begin<uTweenPosition>(go, duration);
+			uTweenPositionAnc comp = uTweener.Begin<uTweenPositionAnc>(go, duration);
 			comp.from = from;
 			comp.to = to;
 			comp.duration = duration;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using CoreSystem.AdvSystem;
-using DG.Tweening.Plugins;
 using ExtraScene;
 using TMPro;
 using UnityEngine.UI;
