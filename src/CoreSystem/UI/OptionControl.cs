@@ -1,0 +1,45 @@
+using System.Collections;
+using UnityEngine.UI;
+
+namespace CoreSystem.UI
+{
+	/// <summary>
+	/// オプション画面（戻る時に保存）
+	/// </summary>
+	public class OptionControl : ControlBase
+	{
+		public static void OnShow( bool b )
+		{
+			CoreModalControl.Instance.ActiveModal( "OptionControl" );
+		}
+
+		void Awake()
+		{
+			gameObject.AddComponent<GraphicRaycaster>();
+			var option = OptionSaveSet.Save;
+			PanelLayout.AddText( transform, "SystemInfo", option.systemInfo );
+			PanelLayout.AddText( transform, "SystemInfo2", option.systemInfo2 );
+			PanelLayout.AddText( transform, "CurrentUser", "User " + option.currentUserNo + " " + option.currentUserName );
+			PanelLayout.AddButton( transform, "Back", "Back", e => {
+				GameDatas.Instance.SaveOptionDatas();
+				CoreModalControl.Instance.CloseModal();
+			} );
+		}
+
+		public override IEnumerator OnOpen()
+		{
+			OnUnlockInput();
+			yield break;
+		}
+
+		public override IEnumerator OnClose()
+		{
+			OnlockInput();
+			yield break;
+		}
+
+		public override void OnKeyUpdate()
+		{
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Collections;
+using UnityEngine.UI;
+
+namespace CoreSystem.UI
+{
+	public static class SaveLoadControl
+	{
+		public enum ModeType
+		{
+			Load
+		}
+	}
+
+	/// <summary>
+	/// ロード画面（セーブスロットの一覧）
+	/// </summary>
+	public class SaveLoadMode : ControlBase
+	{
+		public const int SlotCount = 10;
+
+		public static SaveLoadControl.ModeType modeType;
+
+		public static void OnShow( SaveLoadControl.ModeType mode, bool isSave )
+		{
+			modeType = mode;
+			CoreModalControl.Instance.ActiveModal( "SaveLoadMode" );
+		}
+
+		void Awake()
+		{
+			gameObject.AddComponent<GraphicRaycaster>();
+			GameDatas.Instance.SaveloadUserCheckAll();
+			for(int i = 0; i < SlotCount; i++) {
+				int n = i;
+				var data = GameDatas.Instance.savedataList[n];
+				string label = data == null ? "----" : TimeSpan.FromSeconds( ((UserSavedataAttach)data.datas).playTime ).ToString( @"hh\:mm\:ss" );
+				PanelLayout.AddButton( transform, "Slot" + n, "Slot " + n + " " + label, e => OnSlot( n ) );
+			}
+			PanelLayout.AddButton( transform, "Back", "Back", e => CoreModalControl.Instance.CloseModal() );
+		}
+
+		/// <summary>
+		/// セーブのあるスロットだけロードする
+		/// </summary>
+		private void OnSlot( int n )
+		{
+			if(GameDatas.Instance.savedataList[n] != null) GameDatas.Instance.LoadProcess( n );
+		}
+
+		public override IEnumerator OnOpen()
+		{
+			OnUnlockInput();
+			yield break;
+		}
+
+		public override IEnumerator OnClose()
+		{
+			OnlockInput();
+			yield break;
+		}
+
+		public override void OnKeyUpdate()
+		{
+		}
+	}
+}
