@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Reflection;
+using CoreSystem;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Test helper: a fresh, empty world on a new data folder.</summary>
+public static class World
+{
+	public static string Fresh()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		typeof(GameDatas).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		GameDatas.isLoaded = false;
+		BinaryLoad.PlayerPrefsMode = false;
+		EngineHost.Reset(ConsolePlayer.ProductName, ConsolePlayer.Version, dir);
+		return dir;
+	}
+
+	/// <summary>Sets a field as Unity's inspector would, private ones too.</summary>
+	public static void Set(object target, string field, object value)
+	{
+		for (var t = target.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new ArgumentException(field);
+	}
+
+	public static T Get<T>(object target, string field)
+	{
+		for (var t = target.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null) return (T)f.GetValue(target);
+		}
+		throw new ArgumentException(field);
+	}
+}
