@@ -10,14 +10,29 @@ using Xunit;
 /// <summary>Test helper: a fresh, empty world on a new data folder.</summary>
 public static class World
 {
-	public static string Fresh()
+	/// <summary>Empties the world and the game's statics; a restart when dir is an earlier folder.</summary>
+	public static string Fresh(string dir = null)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		dir = dir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		typeof(GameDatas).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(GameDataSaveSet).GetProperty("Instance").SetValue(null, null);
 		GameDatas.isLoaded = false;
 		BinaryLoad.PlayerPrefsMode = false;
 		EngineHost.Reset(ConsolePlayer.ProductName, ConsolePlayer.Version, dir);
 		return dir;
+	}
+
+	/// <summary>Starts the player on a data folder, as its start command does; gives the screen.</summary>
+	public static string Play(string dir = null)
+	{
+		return ConsolePlayer.Start(Fresh(dir));
+	}
+
+	/// <summary>GameDatas as the route manager makes it, without the rest of the game.</summary>
+	public static GameDatas Datas()
+	{
+		GameDataSaveSet.Initialize();
+		return GameDatas.GetInstance(new GameDatasData<SystemDataSet> { saves = new SystemDataSet() }, GameDataSaveSet.Instance);
 	}
 
 	/// <summary>Sets a field as Unity's inspector would, private ones too.</summary>
