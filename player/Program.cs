@@ -21,6 +21,11 @@ using TitleScene;
 
 public static class SceneLayout
 {
+	static SceneLayout()
+	{
+		SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "TitleScene") Title(); };
+	}
+
 	/// <summary>
 	/// The first scene: the core object, kept across scenes, with the route manager.
 	/// </summary>
@@ -97,11 +102,6 @@ public static class ConsolePlayer
 {
 	public const string ProductName = "Game";
 	public const string Version = "1.0.0";
-
-	static ConsolePlayer()
-	{
-		SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "TitleScene") SceneLayout.Title(); };
-	}
 
 	/// <summary>
 	/// Starts the game on a data folder and runs it until the motions end; gives the screen.

@@ -14,7 +14,10 @@ public static class World
 	public static string Fresh(string dir = null)
 	{
 		dir = dir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		typeof(GameDatas).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		var instance = typeof(GameDatas).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+		// A dropped GameDatas would null the static instance from its finalizer at some later time.
+		if (instance.GetValue(null) != null) GC.SuppressFinalize(instance.GetValue(null));
+		instance.SetValue(null, null);
 		typeof(GameDataSaveSet).GetProperty("Instance").SetValue(null, null);
 		GameDatas.isLoaded = false;
 		BinaryLoad.PlayerPrefsMode = false;
