@@ -108,7 +108,7 @@ public abstract class ViewCueBase : ViewBase
 	{
 		callback = cb;
 		_isCueExec = true;
-		CDebug.Sys( ("ViewBase.ExecCue({0}) = {1} _isCueExec = {2} _isStandBy = {3}").Params( _cueList.Count, cb, _isCueExec, _isStandBy ).Magenta() );
+		CDebug.Sys( ("ViewBase.ExecCue({0}) = {1} _isCueExec = {2} _isStandBy = {3}").Params( cueList.Count, cb, _isCueExec, _isStandBy ).Magenta() );
 	}
 	public void ExecCue()
 	{
