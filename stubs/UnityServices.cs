@@ -103,7 +103,7 @@ namespace UnityEngine
 		{
 			var dir = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			if (!Directory.Exists(dir)) return new Object[0];
-			return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f).Select(Make).Where(type.IsInstanceOfType).ToArray();
+			return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).Select(Make).Where(type.IsInstanceOfType).ToArray();
 		}
 
 		static Object Make(string file)
