@@ -1,21 +1,19 @@
-using System.Collections;
-using UnityEngine.UI;
 
 namespace CoreSystem.UI
 {
 	/// <summary>
 	/// オプション画面（戻る時に保存）
 	/// </summary>
-	public class OptionControl : ControlBase
+	public class OptionControl : PanelControlBase
 	{
 		public static void OnShow( bool b )
 		{
 			CoreModalControl.Instance.ActiveModal( "OptionControl" );
 		}
 
-		void Awake()
+		protected override void Awake()
 		{
-			gameObject.AddComponent<GraphicRaycaster>();
+			base.Awake();
 			var option = OptionSaveSet.Save;
 			PanelLayout.AddText( transform, "SystemInfo", option.systemInfo );
 			PanelLayout.AddText( transform, "SystemInfo2", option.systemInfo2 );
@@ -24,22 +22,6 @@ namespace CoreSystem.UI
 				GameDatas.Instance.SaveOptionDatas();
 				CoreModalControl.Instance.CloseModal();
 			} );
-		}
-
-		public override IEnumerator OnOpen()
-		{
-			OnUnlockInput();
-			yield break;
-		}
-
-		public override IEnumerator OnClose()
-		{
-			OnlockInput();
-			yield break;
-		}
-
-		public override void OnKeyUpdate()
-		{
 		}
 	}
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using UnityEngine.UI;
 
 namespace CoreSystem.UI
 {
@@ -15,7 +13,7 @@ namespace CoreSystem.UI
 	/// <summary>
 	/// ロード画面（セーブスロットの一覧）
 	/// </summary>
-	public class SaveLoadMode : ControlBase
+	public class SaveLoadMode : PanelControlBase
 	{
 		public const int SlotCount = 10;
 
@@ -27,9 +25,9 @@ namespace CoreSystem.UI
 			CoreModalControl.Instance.ActiveModal( "SaveLoadMode" );
 		}
 
-		void Awake()
+		protected override void Awake()
 		{
-			gameObject.AddComponent<GraphicRaycaster>();
+			base.Awake();
 			GameDatas.Instance.SaveloadUserCheckAll();
 			for(int i = 0; i < SlotCount; i++) {
 				int n = i;
@@ -46,22 +44,6 @@ namespace CoreSystem.UI
 		private void OnSlot( int n )
 		{
 			if(GameDatas.Instance.savedataList[n] != null) GameDatas.Instance.LoadProcess( n );
-		}
-
-		public override IEnumerator OnOpen()
-		{
-			OnUnlockInput();
-			yield break;
-		}
-
-		public override IEnumerator OnClose()
-		{
-			OnlockInput();
-			yield break;
-		}
-
-		public override void OnKeyUpdate()
-		{
 		}
 	}
 }
