@@ -111,7 +111,7 @@ public class CoreModalControl : MonoBehaviour
 
 	public void setLock( bool b, string name )
 	{
-		SetLock( b, GameObject.Find( name ) );
+		SetLock( b );
 	}
 
 	/// <summary>

@@ -155,7 +155,6 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent { get { return _parent; } set { SetParent(value); } }
-		public int childCount => _children.Count;
 
 		public void SetParent(Transform p)
 		{
@@ -163,8 +162,6 @@ namespace UnityEngine
 			_parent = p;
 			p?._children.Add(this);
 		}
-
-		public Transform GetChild(int index) => _children[index];
 
 		/// <summary>A child by name or by a path such as "a/b", active or not.</summary>
 		public Transform Find(string path)

@@ -64,12 +64,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Set(key, "i:" + value);
 		public static void SetString(string key, string value) => Set(key, "s:" + value);
 
-		public static void DeleteKey(string key)
-		{
-			_values.Remove(key);
-			Save();
-		}
-
 		static void Set(string key, string value)
 		{
 			_values[key] = value;
