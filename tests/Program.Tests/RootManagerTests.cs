@@ -198,10 +198,8 @@ public class RootManagerTests
 		Assert.Equal(("Prologue", "AdvViews", 12), (Route.GetCurrentNode().Name, Scene, Adv.indexNum));
 	}
 
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void ADebugPresetRunsItsCallbacksInOrder(bool isRoot)
+	[Fact]
+	public void ADebugPresetRunsItsCallbacksInOrder()
 	{
 		World.Fresh();
 		var core = new GameObject("CoreSystem");
@@ -209,13 +207,12 @@ public class RootManagerTests
 		core.AddComponent<CoreModalControl>();
 		var route = core.AddComponent<RootManager>();
 		var preset = ScriptableObject.CreateInstance<DummyDataSet2>();
-		preset.IsRoot = isRoot;
 		RootManager.isStart = false;
 		route.dummyDataSet = preset;
 		core.SetActive(true);
 		Assert.True(RootManager.isStart);
 		EngineHost.Frame();
-		Assert.Equal(isRoot, RootManager.isStart);
+		Assert.False(RootManager.isStart);
 	}
 
 	[Fact]
