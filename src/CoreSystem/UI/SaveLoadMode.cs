@@ -15,13 +15,10 @@ namespace CoreSystem.UI
 	/// </summary>
 	public class SaveLoadMode : PanelControlBase
 	{
-		public const int SlotCount = 10;
-
-		public static SaveLoadControl.ModeType modeType;
+		private const int SlotCount = 10;
 
 		public static void OnShow( SaveLoadControl.ModeType mode, bool isSave )
 		{
-			modeType = mode;
 			CoreModalControl.Instance.ActiveModal( "SaveLoadMode" );
 		}
 
