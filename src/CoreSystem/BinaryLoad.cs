@@ -54,7 +54,9 @@ namespace CoreSystem
         public static T ReadToJsonSave<T>(string name)
         {
             string json = PlayerPrefsMode ? PlayerPrefs.GetString(name) : File.ReadAllText(GetSavePath(name));
-            return JsonConvert.DeserializeObject<T>(json, _settings);
+            T data = JsonConvert.DeserializeObject<T>(json, _settings);
+            if (data == null) throw new JsonSerializationException("No data in " + name);
+            return data;
         }
 
         public static void SetPlayerPrefs<T>(string name, T data)

@@ -26,13 +26,18 @@ public class SaveDataTests
 	}
 
 	[Fact]
-	public void AnUnreadableSystemDataFileIsWrittenAnew()
+	public void AnUnreadableOrEmptySystemDataFileIsWrittenAnew()
 	{
-		string dir = World.Fresh();
-		Directory.CreateDirectory(Path.Combine(dir, "save"));
-		File.WriteAllText(Path.Combine(dir, "save", "systemdata.dat"), "not json");
-		World.Datas().GameDatasInit();
-		Assert.StartsWith("{", File.ReadAllText(Path.Combine(dir, "save", "systemdata.dat")));
+		foreach (string text in new[] { "not json", "", "null" })
+		{
+			string dir = World.Fresh();
+			Directory.CreateDirectory(Path.Combine(dir, "save"));
+			File.WriteAllText(Path.Combine(dir, "save", "systemdata.dat"), text);
+			World.Play(dir);
+			Assert.StartsWith("{", File.ReadAllText(Path.Combine(dir, "save", "systemdata.dat")));
+			Assert.NotNull(SystemDataSet.Save);
+			Assert.Equal("Title", CoreSystem.RootManager.RootManager.Instance.GetCurrentNode().Name);
+		}
 	}
 
 	[Fact]
