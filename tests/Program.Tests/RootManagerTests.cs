@@ -170,11 +170,14 @@ public class RootManagerTests
 	public void MethodsNamedInNodeEventsAreCalled()
 	{
 		World.Play();
-		Node("prologue").nodeEvent = "ChkRMode;SetGameOver;SetMenuBgm";
+		Node("prologue").nodeEvent = "SetGameOver;ChkRMode;SetMenuBgm";
 		Adv.RecollectionMode = true;
 		Go("start");
 		Assert.Equal("isRMode", Save.over);
 		Assert.Equal("gameover", Save.overflag[0]);
+		Go("next");
+		Assert.Equal("", Save.over);
+		Assert.Equal(new[] { "", "", "", "" }, Save.overflag);
 	}
 
 	[Fact]
@@ -196,6 +199,9 @@ public class RootManagerTests
 		GameDatas.Instance.RecallProcess();
 		EngineHost.Frame();
 		Assert.Equal(("Prologue", "AdvViews", 12), (Route.GetCurrentNode().Name, Scene, Adv.indexNum));
+		Go("next");
+		Go("next");
+		Assert.Equal(("Chapter1", 0, false), (Route.GetCurrentNode().Name, Adv.indexNum, GameDatas.isLoaded));
 	}
 
 	[Fact]

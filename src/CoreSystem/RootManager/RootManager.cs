@@ -97,7 +97,7 @@ namespace CoreSystem.RootManager
 		}
 
 		/// <summary>
-		/// 今のノードを出て、その名前の分岐先（無ければ "next"）のノードに入る
+		/// 今のノードを出て（一時フラグとロード済みを戻す）、その名前の分岐先（無ければ "next"）のノードに入る
 		/// </summary>
 		public void GoNextNode( string name )
 		{
@@ -108,6 +108,9 @@ namespace CoreSystem.RootManager
 			ev.SetNode( _save, node );
 			ev.OnNodePostEvent();
 			bool chosen = ev.OnTagEventPost() == 1 && _save.nextNode.guid != "init";
+			_save.over = "";
+			_save.overflag = new string[4] { "", "", "", "" };
+			GameDatas.isLoaded = false;
 			EnterNode( chosen ? _save.nextNode.guid : node.GetNodeGuid( name ) );
 		}
 
