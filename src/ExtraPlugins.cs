@@ -160,8 +160,8 @@ public class InfiniScrollUI : MonoBehaviour
                 // puts it at y -200.
                 case InfiniScroll_ENUM.UP   : rt.anchoredPosition = new Vector2(0f, -size.y);break;
                 case InfiniScroll_ENUM.DOWN : rt.anchoredPosition = new Vector2(0f, size.y);break;
-                case InfiniScroll_ENUM.LEFT : rt.anchoredPosition = new Vector2(-size.x, 0f);break;
-                case InfiniScroll_ENUM.RIGHT: rt.anchoredPosition = new Vector2(size.x, 0f);break;
+                case InfiniScroll_ENUM.LEFT : rt.anchoredPosition = new Vector2(size.x, 0f);break;
+                case InfiniScroll_ENUM.RIGHT: rt.anchoredPosition = new Vector2(-size.x, 0f);break;
             }
             var iv = buff.AddComponent<UnityEngine.UI.Image>();
             iv.sprite = main.sprite;

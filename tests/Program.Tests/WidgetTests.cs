@@ -120,6 +120,16 @@ public class WidgetTests
 		Assert.Equal(100f, rect.anchoredPosition.y, 0);
 		EngineHost.Run(10.1f);
 		Assert.InRange(rect.anchoredPosition.y, 0f, 2f);
+
+		foreach (var (arrow, x) in new[] { (InfiniScrollUI.InfiniScroll_ENUM.LEFT, 160f), (InfiniScrollUI.InfiniScroll_ENUM.RIGHT, -160f) })
+		{
+			var side = new GameObject("Side").AddComponent<InfiniScrollUI>();
+			((RectTransform)side.transform).sizeDelta = new Vector2(160, 200);
+			side.gameObject.AddComponent<Image>();
+			side.arrow = arrow;
+			EngineHost.Frame();
+			Assert.Equal(new Vector2(x, 0f), ((RectTransform)side.transform.Find("buff")).anchoredPosition);
+		}
 	}
 
 	[Fact]
