@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Text;
 using CoreSystem;
 using CoreSystem.AdvSystem;
@@ -230,6 +231,8 @@ public class SaveDataTests
 		var io = new AdvDataSaveLoad();
 		io.SaveToBinaryFile(new UserSavedataAttach { playTime = 42 }, Path.Combine(dir, "attach.bin"));
 		Assert.Equal(42, ((UserSavedataAttach)io.LoadFromBinaryFile(Path.Combine(dir, "attach.bin"))).playTime);
+		io.SaveToBinaryFile(new Version(1, 2), Path.Combine(dir, "version.bin"));
+		Assert.Throws<SerializationException>(() => io.LoadFromBinaryFile(Path.Combine(dir, "version.bin")));
 		io.SaveToBinaryFile(new UserSavedataAttach { playTime = 43 }, Path.Combine(AppContext.BaseDirectory, "Resources", "attach_test.bytes"));
 		Assert.Equal(43, ((UserSavedataAttach)io.LoadFromBinaryResources("attach_test")).playTime);
 	}
