@@ -34,16 +34,25 @@ namespace CoreSystem
         {
             if (d != null)
             {
-                image = new byte[d.image.Length];
-                System.Buffer.BlockCopy(d.image, 0, image, 0, d.image.Length);
+                if (d.image != null)
+                {
+                    image = new byte[d.image.Length];
+                    System.Buffer.BlockCopy(d.image, 0, image, 0, d.image.Length);
+                }
 
                 attache = new UserSavedataAttach(d.attache);
 
-                gameSeriale = new byte[d.gameSeriale.Length];
-                System.Buffer.BlockCopy(d.gameSeriale, 0, gameSeriale, 0, d.gameSeriale.Length);
+                if (d.gameSeriale != null)
+                {
+                    gameSeriale = new byte[d.gameSeriale.Length];
+                    System.Buffer.BlockCopy(d.gameSeriale, 0, gameSeriale, 0, d.gameSeriale.Length);
+                }
 
-                eqCode = new byte[d.eqCode.Length];
-                System.Buffer.BlockCopy(d.eqCode, 0, eqCode, 0, d.eqCode.Length);
+                if (d.eqCode != null)
+                {
+                    eqCode = new byte[d.eqCode.Length];
+                    System.Buffer.BlockCopy(d.eqCode, 0, eqCode, 0, d.eqCode.Length);
+                }
 
                 productName = d.productName;
             }

@@ -222,6 +222,7 @@ public class SaveDataTests
 		Assert.Equal(header.image, copy.image);
 		Assert.NotSame(header.image, copy.image);
 		Assert.Equal(5, copy.attache.playTime);
+		Assert.Null(new GameDataSaveSetHeader(new GameDataSaveSetHeader()).gameSeriale);
 	}
 
 	[Fact]
