@@ -409,7 +409,7 @@ namespace CoreSystem
 
             if (BinaryLoad.CheckData(fn))
             {
-                if (n < m_SaveDataAuto)
+                if (n <= m_SaveDataAuto && n != 0)
                 {
                     OptionSaveSet.Save.currentUserNo = n;
                     OptionSaveSet.Save.currentUserName = fn;
