@@ -60,7 +60,7 @@ public class TextResource
 			List<string> mods = null;
 			while( sr.Peek() != -1 ) {  
                 string line = sr.ReadLine();
-                if(line.IndexOf("#") != 0){
+                if(line.IndexOf("#") != 0 && line != ""){
                     string[] datas = line.Split('\t');
 
 	                if(mods==null){
@@ -73,7 +73,7 @@ public class TextResource
 	                else{
                         TxetData dd = new TxetData();
                         for(int i=0;i<mods.Count;i++){
-                            dd.Add(mods[i],datas[i+1]);
+                            dd.Add(mods[i],i+1 < datas.Length ? datas[i+1] : "");
                         }
 
                         data.Add(datas[0],dd);
@@ -99,7 +99,7 @@ public class TextResource
         while (sr.Peek() != -1)
         {
             string line = sr.ReadLine();
-            if (line.IndexOf("#") != 0 && line.IndexOf("\t") != 0)
+            if (line.IndexOf("#") != 0 && line.IndexOf("\t") != 0 && line != "")
             {
                 string[] datas = line.Split(new string[] { "\t" }, System.StringSplitOptions.None);
 
@@ -123,7 +123,7 @@ public class TextResource
                         {
                             if (!string.IsNullOrEmpty(mods[i]) && mods[i].IndexOf("@") == -1)
                             {
-                                dd.Add(mods[i], datas[i + 1]);
+                                dd.Add(mods[i], i + 1 < datas.Length ? datas[i + 1] : "");
                             }
 
                         }
@@ -178,7 +178,7 @@ public class TextResource
 			List<string> mods = null;
 			while( sr.Peek() != -1 ) {  
                 string line = sr.ReadLine();
-                if(line.IndexOf("#") != 0){
+                if(line.IndexOf("#") != 0 && line != ""){
                     string[] datas = line.Split('\t');
 
 	                if(mods==null){
@@ -192,7 +192,7 @@ public class TextResource
 	                else{
                         TxetData dd = new TxetData();
                         for(int i=0;i<mods.Count;i++){
-                            dd.Add(mods[i],datas[i+1]);
+                            dd.Add(mods[i],i+1 < datas.Length ? datas[i+1] : "");
                         }
 
                         data.Add(datas[0],dd);

@@ -36,11 +36,13 @@ public class HelperTests
 		Assert.Equal(new[] { "Hello", "Help" }, TextResource.GetList("menu", "he"));
 		TextResource.SetMode("fr");
 		Assert.Equal("A;B", TextResource.Get("menu", "multi"));
+		Assert.Equal("S", TextResource.Get("menu", "short"));
 
 		Assert.Equal("Hello", TextResource.GetLoadCsv("en", "menu", "hello"));
 		Assert.Equal("こんにちは", TextResource.GetLoadCsv("fr", "menu", "hello"));
 		Assert.Equal("!menu!", TextResource.GetLoadCsv("en", "menu", "missing"));
 		Assert.Equal("***", TextResource.GetLoadCsv("en", "menu", "empty"));
+		Assert.Equal("***", TextResource.GetLoadCsv("en", "menu", "short"));
 	}
 
 	[Fact]
