@@ -255,7 +255,10 @@ public class RootManagerTests
 		Assert.True(node.IsOutNode("a"));
 		Assert.False(node.IsOutNode("b"));
 
+		node.fadeInBgm = 1.5f;
+		node.fadeOutBgm = 2f;
 		var copy = new RootManagerDataNode(node);
+		Assert.Equal((1.5f, 2f), (copy.fadeInBgm, copy.fadeOutBgm));
 		Assert.Equal(new[] { "ga", "gn" }, copy.outNode.Select(o => o.guid));
 		Assert.NotSame(node.outNode[0], copy.outNode[0]);
 

@@ -216,6 +216,8 @@ namespace CoreSystem.RootManager
 			this.loadImage = d.loadImage;
 			this.loadImageFile = d.loadImageFile;
 			this.MainBgm = d.MainBgm;
+			this.fadeInBgm = d.fadeInBgm;
+			this.fadeOutBgm = d.fadeOutBgm;
 			this.restorBgm = d.restorBgm;
 			this.stopBgm = d.stopBgm;
 			this.nodeModeType = d.nodeModeType;
