@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CoreSystem;
@@ -81,7 +82,10 @@ public class RootManagerTests
 		Assert.Equal(("MoviePlay", "opening"), (Scene, MoviePlayControl.movieName));
 		Go("next");
 		Assert.Equal(("AdvViews", "Chapter1"), (Scene, Adv.filename));
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Go("next");
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal(("SplashScene", "logo", 2.5f, "jingle"), (Scene, SplashSceneControl.imageFile, SplashSceneControl.duration, SplashSceneControl.soundFile));
 		Go("next");
 		Assert.Equal("Title", Route.GetCurrentNode().Name);
