@@ -138,7 +138,7 @@ namespace TitleScene
             titleMode = TitleMode.debug;
             Debug.Log("start.root");
             GameDataSaveSet.Instance.advDataControlUser.advMode = AdvMode.normal;
-            CoreModalControl.Instance.RestorModalGoNode("tutorial");
+            CoreModalControl.Instance.RestorModalGoNode("debug");
         }
         //========================================
         // 回想開始
@@ -160,7 +160,7 @@ namespace TitleScene
             titleMode = TitleMode.tutorial;
             // Tutorial mode makes OnClose play CloseMotion before the node changes.
             GameDataSaveSet.Instance.advDataControlUser.RecollectionMode = true;
-            CoreModalControl.Instance.RestorModalGoNode("debug");
+            CoreModalControl.Instance.RestorModalGoNode("tutorial");
         }
 
         public IEnumerator SceneTutorial()

@@ -103,9 +103,9 @@ public class TitleTests
 	public void TutorialAndDebugGoByTheirOutNodes()
 	{
 		World.Play();
-		Assert.Contains("node: DebugAdv\n", ConsolePlayer.Command("click TutorialButton"));
+		Assert.Contains("node: Tutorial\n", ConsolePlayer.Command("click TutorialButton"));
 		World.Play();
-		Assert.Contains("node: Tutorial\n", ConsolePlayer.Command("click DebugButton"));
+		Assert.Contains("node: DebugAdv\n", ConsolePlayer.Command("click DebugButton"));
 	}
 
 	[Theory]
