@@ -17,7 +17,7 @@ public abstract class ControlBase : ComponentsBase, ICoreModalControl
 	public GameObject ReturnSelected;
 	[SerializeField] List<GraphicRaycaster> _graphicRaycasterList;
 	[SerializeField] PhysicsRaycaster _physicsRaycaster;
-	public List<ICallUpdareDraw> callUpdareDrawList;
+	public List<ICallUpdareDraw> callUpdareDrawList = new List<ICallUpdareDraw>();
 
 	public abstract IEnumerator OnOpen();
 

@@ -76,7 +76,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Every object already has a RectTransform. Null list, array and string fields that Unity
-		/// would serialize start empty, and Awake runs at once on an active object.
+		/// would serialize (not lists of an interface) start empty, and Awake runs at once on an active
+		/// object.
 		/// </summary>
 		public Component AddComponent(Type type)
 		{
