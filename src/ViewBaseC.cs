@@ -130,10 +130,10 @@ public abstract class ViewBaseC : ComponentsBase
     {
         Debug.Log("ViewBase." + this.gameObject.name + ".ExecCueUpdate.End= " + callback);
         m_isCueExec = false;
+        ResetCue();
         if (callback != null) {
             callback();
         }
-        ResetCue();
         m_isState = ViewStatus.StandBy;
     }
 

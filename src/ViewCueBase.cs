@@ -119,10 +119,10 @@ public abstract class ViewCueBase : ViewBase
 	{
 		CDebug.Sys( "ViewBase." + this.gameObject.name + ".ExecCueUpdate.End= " + callback );
 		_isCueExec = false;
+		ResetCue();
 		if(callback != null) {
 			callback();
 		}
-		ResetCue();
 		_isState = ViewStatus.StandBy;
 	}
 

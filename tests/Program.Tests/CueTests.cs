@@ -83,6 +83,10 @@ public class CueTests
 		EngineHost.Frame();
 		Assert.Equal(1, calls);
 		Assert.False(view.isCueExec);
+
+		view.ExecCue(() => { view.AddCue("z"); view.ExecCue(() => calls++); });
+		EngineHost.Run(0.1f);
+		Assert.Equal(("z", 2), (view.tags.Last(), calls));
 	}
 
 	[Fact]
@@ -134,5 +138,11 @@ public class CueTests
 		Assert.False(view.isCueExec);
 		Assert.DoesNotContain("g", view.tags);
 		Assert.Equal(2, calls);
+
+		view.ExecCue(() => { view.AddCue("h"); view.ExecCue(() => calls++); });
+		EngineHost.Run(0.1f);
+		view.Done();
+		EngineHost.Run(0.1f);
+		Assert.Equal(("h", 3), (view.tags.Last(), calls));
 	}
 }
