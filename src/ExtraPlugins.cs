@@ -47,7 +47,7 @@ public class CenterBar : MonoBehaviour
             // Fraction of time left: Start(4) at t=10 gives 0.75 at t=11. A zero or negative time
             // makes endtime not exceed starttime, so n is 0 at once.
             float n = endtime > starttime ? 1f - ((Time.time - starttime) / (endtime - starttime)) : 0f;
-            Set(n);
+            Set(Mathf.Clamp01(n));
             // Updating stops once empty, and the scale keeps its last value.
             if (n <= 0f)
             {
