@@ -271,7 +271,7 @@ public abstract class ViewBaseC : ComponentsBase
             case "wait":
                 if (!string.IsNullOrEmpty(tag[1]))
                 {
-                    m_waitCounter = float.Parse(tag[1]);
+                    m_waitCounter = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 m_isState = ViewStatus.Wait;
                 Debug.Log("ViewBase.waitTime= " + m_callCounter.ToString() + " time= " + m_waitCounter.ToString());
@@ -285,7 +285,7 @@ public abstract class ViewBaseC : ComponentsBase
                     }
                     else
                     {
-                        m_waitCounter = float.Parse(tag[1]);
+                        m_waitCounter = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 m_isWait = true;
@@ -294,7 +294,7 @@ public abstract class ViewBaseC : ComponentsBase
 
                 return true;
             case "waitTime":
-                float tw = float.Parse(tag[1]);
+                float tw = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
                 m_waitCounter = tw;
                 m_isState = ViewStatus.Wait;
                 Debug.Log("ViewBase.waitTime= " + m_callCounter.ToString() + " time= " + m_waitCounter.ToString());

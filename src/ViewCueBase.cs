@@ -258,7 +258,7 @@ public abstract class ViewCueBase : ViewBase
 				return true;
 			case "wait":
 				if(!string.IsNullOrEmpty( tag[1] )) {
-					_waitCounter = float.Parse( tag[1] );
+					_waitCounter = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
 					_isWait = false;
 					_isState = ViewStatus.Wait;
 					CDebug.Sys( "ViewBase.wait= " + _callCounter + " time= " + _waitCounter );
@@ -266,7 +266,7 @@ public abstract class ViewCueBase : ViewBase
 				return true;
 			case "pause":
 				if(!string.IsNullOrEmpty( tag[1] )) {
-					_waitCounter = float.Parse( tag[1] );
+					_waitCounter = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
 					_isWait = true;
 					_isState = ViewStatus.Wait;
 					CDebug.Sys( "ViewBase.pause= " + _callCounter + " time= " + _waitCounter );
@@ -287,7 +287,7 @@ public abstract class ViewCueBase : ViewBase
 						_waitCounter = -1f;
 					}
 					else {
-						_waitCounter = float.Parse( tag[1] );
+						_waitCounter = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
 					}
 				}
 				_isWait = true;
@@ -295,7 +295,7 @@ public abstract class ViewCueBase : ViewBase
 				CDebug.Sys( "ViewBase.waitTime= " + _callCounter + " time= " + _waitCounter );
 				return true;
 			case "waitTime":
-				var tw = float.Parse( tag[1] );
+				var tw = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
 				_waitCounter = tw;
 				_isState = ViewStatus.Wait;
 				CDebug.Sys( "ViewBase.waitTime= " + _callCounter + " time= " + _waitCounter );
