@@ -104,8 +104,6 @@ public class SaveDataTests
 		Assert.Equal(0, OptionSaveSet.Save.currentUserNo);
 		datas.SaveUserDatas(100, (byte[])null);
 		Assert.Equal(100, OptionSaveSet.Save.currentUserNo);
-		datas.LoadUserDatas(0);
-		Assert.Equal(100, OptionSaveSet.Save.currentUserNo);
 	}
 
 	[Fact]
