@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Events;
 using DG.Tweening;
@@ -271,7 +272,7 @@ public abstract class ViewBaseC : ComponentsBase
             case "wait":
                 if (!string.IsNullOrEmpty(tag[1]))
                 {
-                    m_waitCounter = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
+                    m_waitCounter = float.Parse(tag[1], CultureInfo.InvariantCulture);
                 }
                 m_isState = ViewStatus.Wait;
                 Debug.Log("ViewBase.waitTime= " + m_callCounter.ToString() + " time= " + m_waitCounter.ToString());
@@ -285,7 +286,7 @@ public abstract class ViewBaseC : ComponentsBase
                     }
                     else
                     {
-                        m_waitCounter = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
+                        m_waitCounter = float.Parse(tag[1], CultureInfo.InvariantCulture);
                     }
                 }
                 m_isWait = true;
@@ -294,7 +295,7 @@ public abstract class ViewBaseC : ComponentsBase
 
                 return true;
             case "waitTime":
-                float tw = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
+                float tw = float.Parse(tag[1], CultureInfo.InvariantCulture);
                 m_waitCounter = tw;
                 m_isState = ViewStatus.Wait;
                 Debug.Log("ViewBase.waitTime= " + m_callCounter.ToString() + " time= " + m_waitCounter.ToString());

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -258,7 +259,7 @@ public abstract class ViewCueBase : ViewBase
 				return true;
 			case "wait":
 				if(!string.IsNullOrEmpty( tag[1] )) {
-					_waitCounter = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
+					_waitCounter = float.Parse( tag[1], CultureInfo.InvariantCulture );
 					_isWait = false;
 					_isState = ViewStatus.Wait;
 					CDebug.Sys( "ViewBase.wait= " + _callCounter + " time= " + _waitCounter );
@@ -266,7 +267,7 @@ public abstract class ViewCueBase : ViewBase
 				return true;
 			case "pause":
 				if(!string.IsNullOrEmpty( tag[1] )) {
-					_waitCounter = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
+					_waitCounter = float.Parse( tag[1], CultureInfo.InvariantCulture );
 					_isWait = true;
 					_isState = ViewStatus.Wait;
 					CDebug.Sys( "ViewBase.pause= " + _callCounter + " time= " + _waitCounter );
@@ -287,7 +288,7 @@ public abstract class ViewCueBase : ViewBase
 						_waitCounter = -1f;
 					}
 					else {
-						_waitCounter = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
+						_waitCounter = float.Parse( tag[1], CultureInfo.InvariantCulture );
 					}
 				}
 				_isWait = true;
@@ -295,7 +296,7 @@ public abstract class ViewCueBase : ViewBase
 				CDebug.Sys( "ViewBase.waitTime= " + _callCounter + " time= " + _waitCounter );
 				return true;
 			case "waitTime":
-				var tw = float.Parse( tag[1], System.Globalization.CultureInfo.InvariantCulture );
+				var tw = float.Parse( tag[1], CultureInfo.InvariantCulture );
 				_waitCounter = tw;
 				_isState = ViewStatus.Wait;
 				CDebug.Sys( "ViewBase.waitTime= " + _callCounter + " time= " + _waitCounter );

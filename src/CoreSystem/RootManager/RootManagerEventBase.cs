@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System;
 using UnityEngine;
 using CoreSystem.AdvSystem;
@@ -309,7 +310,7 @@ namespace CoreSystem.RootManager
 			if (_option.Length > 1 && _option[0] != "" && _option[1] != "")
 			{
 				SplashSceneControl.imageFile = _option[0];
-				SplashSceneControl.duration = float.Parse(_option[1], System.Globalization.CultureInfo.InvariantCulture);
+				SplashSceneControl.duration = float.Parse(_option[1], CultureInfo.InvariantCulture);
 			}
 			if (_option.Length > 2)
 			{
