@@ -53,10 +53,9 @@ public class DataSetDef
 	{
 		//indexの部分の配列を作る
 		T[] cond = new T[cnt];
-		T nCopy = n == null ? default(T) : n;
 		for (int k = 0; k < cnt; k++)
 		{
-			cond[k] = nCopy;
+			cond[k] = n;
 		}
 		return cond;
 	}

@@ -295,8 +295,7 @@ public abstract class ViewBaseC : ComponentsBase
 
                 return true;
             case "waitTime":
-                float tw = float.Parse(tag[1], CultureInfo.InvariantCulture);
-                m_waitCounter = tw;
+                m_waitCounter = float.Parse(tag[1], CultureInfo.InvariantCulture);
                 m_isState = ViewStatus.Wait;
                 Debug.Log("ViewBase.waitTime= " + m_callCounter.ToString() + " time= " + m_waitCounter.ToString());
                 return true;

@@ -296,8 +296,7 @@ public abstract class ViewCueBase : ViewBase
 				CDebug.Sys( "ViewBase.waitTime= " + _callCounter + " time= " + _waitCounter );
 				return true;
 			case "waitTime":
-				var tw = float.Parse( tag[1], CultureInfo.InvariantCulture );
-				_waitCounter = tw;
+				_waitCounter = float.Parse( tag[1], CultureInfo.InvariantCulture );
 				_isState = ViewStatus.Wait;
 				CDebug.Sys( "ViewBase.waitTime= " + _callCounter + " time= " + _waitCounter );
 				return true;

@@ -64,8 +64,7 @@ namespace TitleScene
         /// </summary>
         public void OnTitleSetting()
         {
-            string sceneType = _titleSettingMode;
-            switch (sceneType)
+            switch (_titleSettingMode)
             {
                 // Both demo modes hide the fourth button, so _buttons needs at least four entries
                 // here. Any other value, empty included, leaves every button as it is.
