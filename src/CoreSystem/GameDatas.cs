@@ -322,8 +322,7 @@ namespace CoreSystem
 
         public void SaveUserDatasCall(int n)
         {
-            string tur = "thumsave/autosaveimage_" + n.ToString() + ".jpg";
-            SaveUserDatasCall(n, tur);
+            SaveUserDatasCall(n, "thumsave/autosaveimage_" + n.ToString() + ".jpg");
         }
 
         public void SaveUserDatasCall(int n, string file)
@@ -336,8 +335,7 @@ namespace CoreSystem
 
         public void SaveUserDatasCallTexture2D(int n, string file)
         {
-            Texture2D pSloader = Resources.Load<Texture2D>(file);
-            SaveUserDatas(n, pSloader);
+            SaveUserDatas(n, Resources.Load<Texture2D>(file));
             saveloadUserCheckAdd(n);
             SaveSystemDatas();
         }

@@ -58,12 +58,10 @@ namespace CoreSystem
 
         public static T GetSaveSet()
         {
-            T tmp = _saveSet;
-            if (tmp == null)
+            if (_saveSet == null)
             {
-                tmp = new T();
+                _saveSet = new T();
             }
-            _saveSet = tmp;
             return _saveSet;
         }
 

@@ -32,8 +32,7 @@ namespace CoreSystem.AdvSystem
 		}
 		public object LoadFromBinaryResources(string path)
 		{
-			UnityEngine.Object resFile = Resources.Load(path);
-			TextAsset textAsset = resFile as TextAsset;
+			TextAsset textAsset = Resources.Load(path) as TextAsset;
 
 			MemoryStream ms = new MemoryStream(textAsset.bytes);
 			BinaryFormatter bin = new BinaryFormatter();
